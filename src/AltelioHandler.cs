@@ -417,7 +417,7 @@ public class AltelioHandler
         }
 
 
-        return JsonHelper.FromJson<UserClasses>(www.downloadHandler.text);
+        return JsonHelper.FromJson<UserClasses>(fixJson(www.downloadHandler.text));
 
 
     }
@@ -440,7 +440,7 @@ public class AltelioHandler
             throw new Exception();
         }
 
-        return JsonHelper.FromJson<LearningSessionsByClass>(www.downloadHandler.text);
+        return JsonHelper.FromJson<LearningSessionsByClass>(fixJson(www.downloadHandler.text));
     }
 
     /// <summary>

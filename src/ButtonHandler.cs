@@ -61,7 +61,19 @@ public class ButtonHandler : MonoBehaviour
         if (!string.IsNullOrEmpty(ticketField.text)) 
         {
             data.GameHub_ticket = ticketField.text;
+            GetGameHubContentAsync(data.GameHub_ticket);
         }
+    }
+
+    /// <summary>
+    /// Keeps the session's content for the ticket in Data and turns its texts into the Infos that
+    /// the info panel shows. A failed request is logged by AltelioHandler.
+    /// </summary>
+    private async void GetGameHubContentAsync(string ticket)
+    {
+        content = new PrivaNex.GameHubContent[] { await new AltelioHandler().GetGameHubData(ticket) };
+        data.SessionContent = content;
+        data.Infos = content.SelectMany(c => c.Settings).SelectMany(s => s.Texts).Select(transformTextToInfo).ToArray();
     }
 
     /// <summary>

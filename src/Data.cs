@@ -92,6 +92,8 @@ public class Data : MonoBehaviour
     {
         // Controller manifest
         controller = GameObject.FindWithTag("MVC").GetComponent<SettingsController>();
+        // The saved preferences arrive later and rebuild the model
+        StartCoroutine(requestData());
         // Create the settings model
         controller.CreateModel();
         // Reset all preferences after being passed to the model

@@ -329,7 +329,7 @@ public class QuestionHandler : MonoBehaviour
     private void SetButtons() { // to add the questions on answers
         // Εμφάνιση στοιχείων κειμένου στα κουμπιά
         for (int i = 0; i < pos[activeQ].options.Count; i++) {
-            ans[i].GetComponentInChildren<Text>().text = pos[activeQ].options[i];
+            ans[i].GetComponentInChildren<Text>(true).text = pos[activeQ].options[i];
             ans[i].GetComponent<Image>().color = Color.white;
         }
 

@@ -196,6 +196,7 @@ public class SettingsController : MonoBehaviour
             return;
         }
         user = data.getUser();
+        SetUser(user);
         usernameDisplay.text = user.username;
         // "en" maps to 1; "el" and every other code map to 2.
         if (data.getUser().language.Equals("en"))

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Keyboard character control. Update reads keys and sets Animator bools and speed; FixedUpdate
 /// applies the jump force, the turn and the forward move.
 /// </summary>
-public class PlayerMovement : MonoBehaviour
+public class PlayerController : MonoBehaviour
 {
     public float walkSpeed = 2;
     public float runSpeed = 6;
@@ -17,7 +17,7 @@ public class PlayerMovement : MonoBehaviour
     private Animator anim;
     private Rigidbody rb;
     private bool doTheJump;
-    public int jumpForce;
+    public int jumpHeight;
     private bool isGrounded;
     private bool ableToAct;
     public bool allowExtraAnimations;
@@ -27,8 +27,8 @@ public class PlayerMovement : MonoBehaviour
         speed = walkSpeed; // default set, to avoid problems
         rb = GetComponent<Rigidbody>();
         doTheJump = false;
-        // Start overwrites any Inspector value, so jumpForce begins at 4000.
-        jumpForce = 4000;
+        // Start overwrites any Inspector value, so jumpHeight begins at 4000.
+        jumpHeight = 4000;
         isGrounded = true;
         ableToAct = true; // used to cancel all actions to initiate an animation (to avoid the jump & fall bug)
         // Start also overwrites this to false, so landing and falling stay off unless something
@@ -164,9 +164,9 @@ public class PlayerMovement : MonoBehaviour
             if (doTheJump) // check if jump command was given
             {
                 // The Vector2 becomes a Vector3 with z = 0, so this is a straight upward force.
-                // ForceMode.Force for one step gives jumpForce * fixedDeltaTime, e.g. 4000 * 0.02
+                // ForceMode.Force for one step gives jumpHeight * fixedDeltaTime, e.g. 4000 * 0.02
                 // = 80.
-                rb.AddForce(new Vector2(0f, jumpForce), ForceMode.Force); // add the physics - jumping boi
+                rb.AddForce(new Vector2(0f, jumpHeight), ForceMode.Force); // add the physics - jumping boi
                 doTheJump = false; // quit the jumping
 
                 if (allowExtraAnimations)
@@ -200,6 +200,19 @@ public class PlayerMovement : MonoBehaviour
 
             isGrounded = true;
         }      
+    }
+
+    /// <summary>
+    /// Stops all keys and the forward move until UnlockMovement, e.g. while a quiz is open.
+    /// </summary>
+    public void LockMovement()
+    {
+        ableToAct = false;
+    }
+
+    public void UnlockMovement()
+    {
+        ableToAct = true;
     }
 
     // Coroutines
