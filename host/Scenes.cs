@@ -52,8 +52,8 @@ public static class Scenes
         loc.guest = Btn("GuestButton", menu, bh.Guest);
         loc.register = Btn("RegisterButton", menu, bh.Register);
         loc.exit = Btn("ExitButton", menu, bh.CloseGame);
-        Btn("EnglishButton", menu, () => loc.TranslateScene1(1));
-        Btn("GreekButton", menu, () => loc.TranslateScene1(2));
+        Btn("EnglishButton", menu, () => loc.TranslateScene1(1), "English");
+        Btn("GreekButton", menu, () => loc.TranslateScene1(2), "Ελληνικά");
         loc.click2continue = Label("Click2Continue", menu);
 
         GameObject howTo = CanvasObj("HowToPlay", true);
@@ -221,8 +221,8 @@ public static class Scenes
         GameObject settings = CanvasObj("SettingsCanvas", true);
         GameObject fontMenu = Obj("FontMenu", settings);
         Slider fontSlider = SliderObj("FontSizeSlider", fontMenu, 16, 32, 22, controller.ChangeFontsize);
-        Btn("BoldButton", fontMenu, controller.ChangeBold);
-        Btn("ItalicButton", fontMenu, controller.ChangeItalics);
+        Btn("BoldButton", fontMenu, controller.ChangeBold, "B");
+        Btn("ItalicButton", fontMenu, controller.ChangeItalics, "I");
         controller.boldT = ToggleObj("BoldToggle", fontMenu, false, controller.UpdateStyle);
         controller.italT = ToggleObj("ItalicToggle", fontMenu, false, controller.UpdateStyle);
         Dropdown fontColDrop = DropdownObj("FontColorDropdown", fontMenu, controller.ChangeColor);
@@ -230,8 +230,8 @@ public static class Scenes
         SliderObj("SpeedSlider", movementMenu, 1, 6, 3, controller.ChangeMovementSpeed);
         ToggleObj("RunToggle", movementMenu, true, controller.RunOnOff);
         SliderObj("MouseSlider", movementMenu, 50, 500, 300, controller.changeMouseSensitivity);
-        Btn("FreezeCameraButton", movementMenu, controller.freezeCam);
-        Btn("UnfreezeCameraButton", movementMenu, controller.unfreezeCam);
+        Btn("FreezeCameraButton", movementMenu, controller.freezeCam, "Freeze");
+        Btn("UnfreezeCameraButton", movementMenu, controller.unfreezeCam, "Unfreeze");
         GameObject visualMenu = Obj("VisualMenu", settings);
         SliderObj("BrightnessSlider", visualMenu, 0, 1, 1, controller.ChangeBrightness);
         SliderObj("FovSlider", visualMenu, 40, 100, 60, controller.ChangeFOV);

@@ -6,7 +6,7 @@ cd "$(dirname "$0")/.."
 PORT=8765  # the port LRSSettings.json names
 dotnet build stubs/Server/Server.csproj -v q -nologo >&2
 dotnet build host/Host.csproj -v q -nologo >&2
-dotnet stubs/Server/bin/Debug/net10.0/Server.dll "$PORT" >&2 &
+dotnet stubs/Server/bin/Debug/net10.0/StandInServer.dll "$PORT" >&2 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 for _ in $(seq 50); do
