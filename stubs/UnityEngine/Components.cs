@@ -52,6 +52,7 @@ public class Material : Object
     public Color color { get => colors["_Color"]; set => colors["_Color"] = value; }
     public void SetColor(string name, Color value) => colors[name] = value;
     public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+    public override string ToString() => "Material " + color;
 }
 
 public class Renderer : Component
@@ -69,6 +70,7 @@ public class AnimatorControllerParameter
 {
     public string name { get; internal set; }
     public AnimatorControllerParameterType type { get; internal set; }
+    public override string ToString() => name;
 }
 
 // Parameters exist once set; each keeps the type it was first set with.

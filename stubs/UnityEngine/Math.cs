@@ -88,6 +88,8 @@ public struct Quaternion
         this.w = w;
     }
 
+    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
+
     public static Quaternion identity => new(0, 0, 0, 1);
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new(
