@@ -484,10 +484,9 @@ public class SettingsController : MonoBehaviour
             model.RunSpeed = val * 2;
         }
         model.WalkSpeed = val;
-        // The cast applies to val alone, so 2.7 gives a jump height of 4, far below the 4000 scale
-        // used elsewhere.
-        model.JumpHeight = (int)val * 2;
+        model.JumpHeight = 3500 + (int)val * 500;
         localize.FixSettingsLabel();
+        ApplyPlayerSettings();
     }
 
     public void RunOnOff(bool state)
@@ -500,6 +499,7 @@ public class SettingsController : MonoBehaviour
         {
             model.RunSpeed = model.WalkSpeed;
         }
+        ApplyPlayerSettings();
     }
 
     public bool GetRunState()

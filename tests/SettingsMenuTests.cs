@@ -62,6 +62,21 @@ public class SettingsMenuTests
     }
 
     [Fact]
+    public void SpeedAndRunReachThePlayer()
+    {
+        Play.Guest();
+        Transform player = Player.transform;
+        Play.Run("set SpeedSlider 1", "key W 50");
+        float walked = player.position.z;
+        Assert.InRange(walked, 0.8f, 1.1f);
+        Play.Run("key Space");
+        Assert.True(player.position.y > 1.01f);
+
+        Play.Run("frames 100", "set RunToggle false", "key LeftShift+W 50");
+        Assert.InRange(player.position.z - walked, 0.8f, 1.1f);
+    }
+
+    [Fact]
     public void BoldAndItalicToggleEachOther()
     {
         Play.Guest();
