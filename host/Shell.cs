@@ -37,6 +37,8 @@ public class Shell
         }
         string name = words.Length > 1 ? words[1] : null;
         string rest = string.Join(' ', words.Skip(2));
+        // Object names may have spaces ("Main Camera"): click, goto and inspect take the whole rest.
+        string whole = string.Join(' ', words.Skip(1));
         switch (words[0])
         {
             case "type":
@@ -44,7 +46,7 @@ public class Shell
                 EngineHost.Frame();
                 return "";
             case "click":
-                return Click(Find(name));
+                return Click(Find(whole));
             case "set":
                 return Set(Find(name), rest);
             case "key":
@@ -76,11 +78,11 @@ public class Shell
                 EngineHost.WaitIdle();
                 return "";
             case "goto":
-                return GoTo(Find(name));
+                return GoTo(Find(whole));
             case "show":
                 return Show();
             case "inspect":
-                return Inspect(Find(name));
+                return Inspect(Find(whole));
             case "quit":
                 Application.Quit();
                 return "";
@@ -191,6 +193,7 @@ public class Shell
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
         sb.AppendLine("canvases: " + string.Join(", ", Object.FindObjectsOfType<Canvas>().Where(c => c.enabled).Select(c => c.name)));
+        sb.AppendLine("cursor: " + Cursor.lockState + (Cursor.visible ? ", visible" : ", hidden") + "; ambient light: " + RenderSettings.ambientLight);
         foreach (Text text in Object.FindObjectsOfType<Text>().Where(t => t.enabled))
         {
             sb.AppendLine(text.name + ": " + text.text);

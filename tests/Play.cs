@@ -56,13 +56,13 @@ public static class Play
         {
             Run("type TicketField " + ticket);
         }
-        Run("key LeftControl+F6", "wait", "wait");
+        Run("key LeftControl+F6", "wait");
     }
 
     public static void Login(string mail = LEARNER, string password = PASSWORD)
     {
         Start();
-        Run("type MailField " + mail, "type PassField " + password, "click LoginButton", "wait", "wait");
+        Run("type MailField " + mail, "type PassField " + password, "click LoginButton", "wait");
     }
 
     public static T Get<T>(string name) where T : Component

@@ -49,7 +49,9 @@ public static class EngineHost
     {
         get
         {
+            // A loaded scene counts until each of its components has had its Start.
             int n = pendingScene != null ? 1 : 0;
+            n += Behaviours(false).FindAll(Live).Count;
             lock (gate) n += inFlight + finished.Count + posts.Count;
             n += invokes.Count;
             foreach (var co in coroutines)
