@@ -105,7 +105,7 @@ public class UserAttendance
 {
     public int id;
     public DateTime created_at;
-    public UserAttendance user_attendance;
+    public UserAttendance2 user_attendance;
 }
 
 [Serializable]
@@ -310,11 +310,11 @@ public class AltelioHandler
     string type;
 
     /// <summary>
-    /// These must equal the server's message text exactly, because the switch in AsyncAuth compares
-    /// them by string equality.
+    /// These must equal the server's message text exactly, because the switch in AsyncAuth and the
+    /// login screen compare them by string equality.
     /// </summary>
-    private const string WRONGMAIL = "Non existing Email Given";
-    private const string WRONGPASS = "Invalid Password Given";
+    public const string WRONGMAIL = "Non existing Email Given";
+    public const string WRONGPASS = "Invalid Password Given";
 
 
     /// <summary>
@@ -340,7 +340,7 @@ public class AltelioHandler
         string userToJson = JsonUtility.ToJson(user);
 
         //Get webRequestObject
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbPOST, userToJson);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbPOST, userToJson);
 
         //Await the response
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
@@ -351,7 +351,7 @@ public class AltelioHandler
             
             // A body that is not JSON makes FromJson throw here, before the switch runs.
             ErrorResponse eresponse = JsonUtility.FromJson<ErrorResponse>(www.downloadHandler.text);
-            switch(eresponse.message)
+            switch(eresponse?.message)
             {
                 case WRONGPASS:
                     Debug.Log(WRONGPASS);
@@ -362,9 +362,9 @@ public class AltelioHandler
                 default:
                     break;
             }
-            // Thrown on every error, including the two known messages. Those are only logged, and
-            // the exception carries no text.
-            throw new Exception();
+            // Thrown on every error, including the two known messages, which it carries so that the
+            // login screen can show them.
+            throw new Exception(eresponse?.message);
         }
 
         AuthenticationReply reply = JsonUtility.FromJson<AuthenticationReply>(www.downloadHandler.text);
@@ -377,7 +377,7 @@ public class AltelioHandler
     {
         string siteUrl = url + "authentication/user";
         // The four-argument request adds the "type token" Authorization header.
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
         // This ConfigureAwait is the UnityWebRequestAsyncOperation extension below, not
         // Task.ConfigureAwait. It registers a progress notifier and returns an awaiter that
         // resumes when the request completes. The Progress<float> has no handler, so its reports
@@ -395,7 +395,7 @@ public class AltelioHandler
     {
         // The id is taken from postLoginData after login.
         string siteUrl = url + "users/" + id.ToString();
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
         if (!String.IsNullOrEmpty(www.error))
         {
@@ -408,7 +408,7 @@ public class AltelioHandler
     public async Task<UserClasses[]> GetUserClasses(int id)
     {
         string siteUrl = url + "users/" + id.ToString() + "/classes";
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
         if (!String.IsNullOrEmpty(www.error))
         {
@@ -432,7 +432,7 @@ public class AltelioHandler
     {
         // The id is a class id, not a user id.
         string siteUrl = url + "learning_session/class/" + id.ToString();
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET, type, token);
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
         if (!String.IsNullOrEmpty(www.error))
         {
@@ -450,7 +450,7 @@ public class AltelioHandler
     public async Task<PrivaNex.GameHubContent> GetGameHubData(string token)
     {
         string siteUrl = "https://gamehub.learning-platform.example/gamehubapi/v1/session/" + token;
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET);
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
         if (!String.IsNullOrEmpty(www.error))
         {
@@ -470,7 +470,7 @@ public class AltelioHandler
         string siteUrl = basicUrl + option1 + ticket;
 
 
-        AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET);
+        using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET);
         await www.SendWebRequest().ConfigureAwait(new Progress<float>());
         if (!String.IsNullOrEmpty(www.error))
         {

@@ -46,7 +46,7 @@ public class ButtonHandler : MonoBehaviour
         }
 
         // Ctrl+F6 is a keyboard shortcut for guest entry.
-        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKey(KeyCode.F6))
+        if (Input.GetKey(KeyCode.LeftControl) && Input.GetKeyDown(KeyCode.F6))
         {
             Guest();
         }
@@ -119,14 +119,24 @@ public class ButtonHandler : MonoBehaviour
 
 
     /// <summary>
-    /// async void, so the caller cannot await this and exceptions from these awaits are not caught
-    /// here. The order is fixed: the post-login data supplies the id used to fetch the full user
-    /// info.
+    /// async void, so the caller cannot await this. A failed login is shown in the failure text;
+    /// exceptions from the later awaits are not caught here. The order is fixed: the post-login
+    /// data supplies the id used to fetch the full user info.
     /// </summary>
     public async void GetDataFromAltelioAsync(LogonCredentials user)
     {
         // 1. Call Altelio to Authenticate user.
-        authReply = await altelio.AsyncAuth(user);
+        try
+        {
+            authReply = await altelio.AsyncAuth(user);
+        }
+        catch (Exception e)
+        {
+            // 1 unknown mail, 2 wrong password, 4 any other failure, such as no answer.
+            failState = e.Message == AltelioHandler.WRONGMAIL ? 1 : e.Message == AltelioHandler.WRONGPASS ? 2 : 4;
+            loc.TranslateErrors();
+            return;
+        }
 
         // Save the token retrieved from the authentication (that's the most important).
         data.Token = authReply.token;

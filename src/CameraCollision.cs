@@ -25,10 +25,10 @@ public class CameraCollision : MonoBehaviour
 
     void Update()
     {
-        Vector3 desiredCameraPos = transform.TransformPoint(dollyDir * maxDistance);
+        Vector3 desiredCameraPos = transform.parent.TransformPoint(dollyDir * maxDistance);
         RaycastHit hit;
 
-        if (Physics.Linecast(transform.position, desiredCameraPos, out hit))
+        if (Physics.Linecast(transform.parent.position, desiredCameraPos, out hit))
         {
             // 0.87 keeps the camera in front of the hit point. For example, a hit at 1.5 gives
             // 1.305, then clamped to 0.5 to 2.

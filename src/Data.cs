@@ -115,12 +115,12 @@ public class Data : MonoBehaviour
         // user must be set before this runs, or user.user_id throws.
         form.AddField("user_id", user_id);
         form.AddField("game_token", game_token);
-        UnityWebRequest www = UnityWebRequest.Post(URL, form);
+        using UnityWebRequest www = UnityWebRequest.Post(URL, form);
         
         yield return www.SendWebRequest();
 
-        // Only transport failures land here. An HTTP error body is parsed as preferences below.
-        if (www.isNetworkError)
+        // Transport failures and HTTP error statuses land here; only a good answer is parsed below.
+        if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log(www.error);
             // null tells getPreferences callers that no preferences are available.

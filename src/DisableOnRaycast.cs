@@ -28,7 +28,7 @@ public class DisableOnRaycast : MonoBehaviour
     void Update()
     {
         // Used for testing the PartyInfoCanvas
-        if (Input.GetKey(KeyCode.Z))
+        if (Input.GetKeyDown(KeyCode.Z))
         {
             if (sign.activeSelf) { sign.SetActive(false); }
             else {  sign.SetActive(true); }

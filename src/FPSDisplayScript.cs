@@ -23,8 +23,8 @@ public class FPSDisplayScript : MonoBehaviour
     void Start()
     {
 
-        // seconds since level loaded
-        timeA = Time.timeSinceLevelLoad;
+        // seconds since the game started, which a level load does not reset
+        timeA = Time.time;
 
         // dunno if this is important
         DontDestroyOnLoad(this);
@@ -36,7 +36,7 @@ public class FPSDisplayScript : MonoBehaviour
     {
 
         // Add update-calls to fps-count
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        if (Time.time - timeA <= 1)
         {
             fps = fps + 1;
         }
@@ -46,7 +46,7 @@ public class FPSDisplayScript : MonoBehaviour
             lastFPS = fps + 1;
             // The frame that closes the window is counted in lastFPS (e.g. 59 + 1 shows 60), and
             // the count restarts at 0.
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
 

@@ -136,12 +136,9 @@ public class PlayerController : MonoBehaviour
             // jump animations: make sure that the player is grounded, else fall & land
             if (Input.GetKeyDown(KeyCode.Space) && isGrounded)
             {
-                // Only with extra animations on does a jump clear isGrounded. Otherwise isGrounded
-                // stays true and every Space press queues another jump.
-                if (allowExtraAnimations)
-                {
-                    isGrounded = false;
-                }
+                // A jump clears isGrounded, so Space does nothing more until a collision lands the
+                // player.
+                isGrounded = false;
 
                 anim.SetTrigger("isJumping");
                 // The force itself is applied in FixedUpdate, and this flag carries the request
@@ -150,10 +147,10 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        // Full Horizontal input turns 140 degrees per second, e.g. about 2.33 degrees per frame at
-        // 60 fps.
-        y = Input.GetAxis("Horizontal") * Time.deltaTime * 140.0f;
-        z = Input.GetAxis("Vertical") * Time.deltaTime * speed;
+        // Full Horizontal input turns 140 degrees per second. FixedUpdate applies y and z once a
+        // physics step, so they are scaled by the step, e.g. 2.8 degrees a step of 0.02 s.
+        y = Input.GetAxis("Horizontal") * Time.fixedDeltaTime * 140.0f;
+        z = Input.GetAxis("Vertical") * Time.fixedDeltaTime * speed;
     }
 
     private void FixedUpdate() // we will use physics with rigidbody cause it's fun, no funtion needed - just the standard FixedUpdate() function
@@ -197,9 +194,9 @@ public class PlayerController : MonoBehaviour
                 ableToAct = false; // cancels all actions
                 StartCoroutine(CancelActions()); // re-enables actions after the landing animation
             }
-
-            isGrounded = true;
         }      
+
+        isGrounded = true;
     }
 
     /// <summary>

@@ -293,9 +293,9 @@ public class QuestionHandler : MonoBehaviour
         // Out-of-range indices are ignored rather than closing the panel.
         if (this.activeQ >= 0 && this.activeQ < pos.Count) {
             this.UpdateTabs(activeQ);
-            this.SetAnswersCondition(activeQ);
             qText.text = pos[activeQ].question;
             this.SetButtons();
+            this.SetAnswersCondition(activeQ);
         }
 
     }
@@ -363,9 +363,9 @@ public class QuestionHandler : MonoBehaviour
 
             this.UpdateTabs(activeQ);
 
-            this.SetAnswersCondition(activeQ);
             qText.text = pos[activeQ].question;
             this.SetButtons();
+            this.SetAnswersCondition(activeQ);
         }
         else {
             this.ClosePanel();
@@ -374,6 +374,11 @@ public class QuestionHandler : MonoBehaviour
 
     /* Θεμα 9-10 */
     public void bClick(int choise) { // button clicked
+        // A click while the last answer's sign is still shown is ignored.
+        if (IsInvoking("DecideNext")) {
+            return;
+        }
+
         // tries counts every click, right or wrong; HandleReward uses it to tell first-attempt
         // sets.
         pos[activeQ].tries++;

@@ -321,7 +321,7 @@ public class SettingsController : MonoBehaviour
 
     /// <summary>
     /// Reads a string such as "rgb(255,0,0)" into its three numbers, e.g. "(255,0,0)" gives 255, 0,
-    /// 0; "default" gives black.
+    /// 0, scaled to the 0 to 1 channels of Color; "default" gives black.
     /// </summary>
     private Color SplitRGB()
     {
@@ -330,9 +330,7 @@ public class SettingsController : MonoBehaviour
             return Color.black;
         }
         string[] temp = preferences.text.font_color.Split('(')[1].Split(')')[0].Split(',');
-        // The parsed values go straight into Color, whose channels run from 0 to 1, so any value
-        // of 1 or more counts as full intensity.
-        return new Color(int.Parse(temp[0]), int.Parse(temp[1]), int.Parse(temp[2]));
+        return new Color(int.Parse(temp[0]) / 255f, int.Parse(temp[1]) / 255f, int.Parse(temp[2]) / 255f);
     }
 
     private void InitSound()
@@ -870,8 +868,12 @@ public class SettingsController : MonoBehaviour
             // The theme id is used as an index into the model's array of 25, so it must be between
             // 0 and 24.
             int theme = model.GetThemeState(miniMapIndicators[i].GetComponent<IpId>().theme);
-            // Theme states 0 and 1 both show blue; any other state leaves the colour as it is.
-            if (theme == 0 || theme == 1)
+            // State 0 shows brown and state 1 blue, as in the per-theme update below.
+            if (theme == 0)
+            {
+                mColor.material.SetColor("_Color", new Color(143 / 255f, 108 / 255f, 24 / 255f));
+            }
+            else if (theme == 1)
             {
                 // Color channels above 1 are treated as full, so 255 gives pure blue, red or
                 // green.
@@ -902,8 +904,7 @@ public class SettingsController : MonoBehaviour
                 Renderer mColor = miniMapIndicators[i].GetComponent<Renderer>();
                 if(state == 0)
                 {
-                    // Every value here is above 1, so state 0 shows white rather than brown.
-                    mColor.material.SetColor("_Color", new Color(143, 108, 24));
+                    mColor.material.SetColor("_Color", new Color(143 / 255f, 108 / 255f, 24 / 255f));
                 }
                 else if(state == 1)
                 {

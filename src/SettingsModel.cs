@@ -216,9 +216,9 @@ public class SettingsModel : MonoBehaviour
     public void setFontSize(int fontSize)
     {
         FontSize = fontSize;
-        fontSlider.value = fontSize;
         fontSlider.minValue = 16;
         fontSlider.maxValue = 32;
+        fontSlider.value = fontSize;
     }
 
     public int getFontSize() { return FontSize; }

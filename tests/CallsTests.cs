@@ -30,6 +30,7 @@ public class CallsTests
         LearningSessionsByClass[] sessions = Play.Await(altelio.GetLearningSessionsByClass(11));
         Assert.Equal(new[] { 301, 302, 303 }, sessions.Select(s => s.id).OrderBy(id => id));
         Assert.Contains(sessions, s => s.session_game.id != 3);
+        Assert.Contains(sessions[0].user_attendances, a => a.user_attendance.last_name == "Papadopoulos");
 
         PrivaNex.GameHubContent content = Play.Await(altelio.GetGameHubData(Play.TICKET));
         Assert.Equal(10, content.Settings[0].Texts.Length);

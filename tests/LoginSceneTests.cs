@@ -20,14 +20,15 @@ public class LoginSceneTests
     }
 
     [Theory]
-    [InlineData(Play.LEARNER, "wrong", "Invalid Password Given")]
-    [InlineData("nobody@school.example", Play.PASSWORD, "Non existing Email Given")]
-    public void WrongPasswordOrUnknownMailWithEnterIsLoggedAndTheGameStays(string mail, string password, string message)
+    [InlineData(Play.LEARNER, "wrong", "Invalid Password Given", "Wrong password.")]
+    [InlineData("nobody@school.example", Play.PASSWORD, "Non existing Email Given", "User not found.")]
+    public void WrongPasswordOrUnknownMailWithEnterIsLoggedAndTheGameStays(string mail, string password, string message, string shown)
     {
         Play.Start();
         Play.Run("type MailField " + mail, "type PassField " + password, "key Return", "wait");
 
         Assert.Contains(message, Play.Logs);
+        Assert.Equal(shown, Play.Text("failureText"));
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.NotNull(GameObject.Find("LoginButton"));
     }

@@ -32,7 +32,7 @@ public class MainGameTests
         PlayerController player = Play.Get<PlayerController>("Player");
         Assert.Equal(28, Controller.getFontSize());
         Assert.Equal(28f, Play.Get<Slider>("FontSizeSlider").value);
-        Assert.Equal(new Color(255, 0, 0), Controller.getFontColor());
+        Assert.Equal(Color.red, Controller.getFontColor());
         Assert.Equal(FontStyle.Bold, Controller.getFontStyle());
         Assert.Equal("Verdana", Play.Get<Text>("ScoreVal").font.name);
         Assert.Equal(3f, player.walkSpeed);
@@ -90,8 +90,11 @@ public class MainGameTests
 
         Play.Run("key Space");
         Assert.True(Player.position.y > 1.01f);
-        Play.Run("frames 100");
+        // Space in mid-air adds no second jump, and the landing allows the next one.
+        Play.Run("frames 10", "key Space", "frames 50");
         Assert.Equal(1f, Player.position.y, 2);
+        Play.Run("key Space");
+        Assert.True(Player.position.y > 1.01f);
     }
 
     [Fact]
@@ -121,9 +124,10 @@ public class MainGameTests
         Assert.Equal(2f, Play.Get<CameraCollision>("Main Camera").distance, 2);
         Assert.Contains("Hit this target: Player", Play.Logs);
 
-        Player.position = new Vector3(0, 1, -6.6f);
+        // The pivot stands 2 behind the player, and the wall's face 0.9 behind the pivot.
+        Player.position = new Vector3(0, 1, -8.6f);
         Play.Run("frames 200");
-        Assert.InRange(Play.Get<CameraCollision>("Main Camera").distance, 1.2f, 1.5f);
+        Assert.InRange(Play.Get<CameraCollision>("Main Camera").distance, 0.7f, 0.85f);
     }
 
     [Fact]

@@ -42,7 +42,8 @@ public class QuizTests
         Assert.Equal(koilon[0].question, (string)right["object"]["definition"]["name"]["en-US"]);
         Assert.True((bool)right["result"]["success"]);
 
-        Play.Run("frames 60");
+        // A second click while the sign is shown is ignored.
+        Play.Run(Answer(0, false), "frames 60");
         Assert.False(Play.Get<Image>("CheckSign").enabled);
         Assert.Equal(koilon[1].question, Play.Text("Question"));
         Assert.Equal(koilon[1].options.Count, Enumerable.Range(1, 4).Count(i => GameObject.Find("Option" + i) != null));
@@ -52,6 +53,11 @@ public class QuizTests
         Assert.True(Play.Get<Image>("WrongSign").enabled);
         Assert.False((bool)Play.Statements().First()["result"]["success"]);
         Assert.Equal(Color.red, Play.Get<Image>("Tab2").color);
+
+        // Back at the answered first question, its right answer shows in green and takes no click.
+        Play.Run("frames 60", "click Tab1");
+        Assert.Equal(Color.green, Play.Get<Image>("Option" + koilon[0].correct).color);
+        Assert.Equal("Option" + koilon[0].correct + " takes no click", Play.Run(Answer(0, true)));
     }
 
     [Fact]
