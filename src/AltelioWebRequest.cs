@@ -27,10 +27,7 @@ public class AltelioWebRequest : UnityWebRequest
         uploadHandler.contentType = "application/json";
         this.uploadHandler = uploadHandler;
         SetRequestHeader("Content-Type", "application/json");
-        this.downloadHandler = null;
-        DownloadHandlerBuffer downloadHandler = new DownloadHandlerBuffer();
-
-        this.downloadHandler = downloadHandler;
+        this.downloadHandler = new DownloadHandlerBuffer();
 
     }
     public AltelioWebRequest(string url, string method, string type, string token) : base(url, method)
@@ -42,10 +39,7 @@ public class AltelioWebRequest : UnityWebRequest
         uploadHandler.contentType = "application/json";
         this.uploadHandler = uploadHandler;
         SetRequestHeader("Content-Type", "application/json");
-        this.downloadHandler = null;
-        DownloadHandlerBuffer downloadHandler = new DownloadHandlerBuffer();
-
-        this.downloadHandler = downloadHandler;
+        this.downloadHandler = new DownloadHandlerBuffer();
 
     }
 

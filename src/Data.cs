@@ -53,7 +53,7 @@ public class Data : MonoBehaviour
     private void Awake()
     {        
         // Keeping this object alive lets the same user and token reach MainGame.
-        DontDestroyOnLoad(gameObject.transform.gameObject);
+        DontDestroyOnLoad(gameObject);
 
         // game token sent along with server requests
         game_token = "YOUR_GAME_TOKEN";

@@ -69,9 +69,9 @@ public class SettingsController : MonoBehaviour
         miniMapIndicators = GameObject.FindGameObjectsWithTag("MiniMapIP");
         totalArtifacts = GameObject.Find("TotalText").GetComponent<Text>();
         foundArtifacts = GameObject.Find("FoundText").GetComponent<Text>();
-        qH = FindObjectOfType(typeof(QuestionHandler)) as QuestionHandler;
-        iH = FindObjectOfType(typeof(InfoHandler)) as InfoHandler;
-        audioSource = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        qH = FindObjectOfType<QuestionHandler>();
+        iH = FindObjectOfType<InfoHandler>();
+        audioSource = FindObjectsOfType<AudioSource>();
         localize = GameObject.Find("Localization").GetComponent<MainLocalizations>();
 
         mainCamera = Camera.main;
@@ -142,7 +142,7 @@ public class SettingsController : MonoBehaviour
         model.FontSize = 22;
         model.setFontStyle(FontStyle.Normal);
         model.setFontColor(Color.black);
-        model.setFont(Resources.GetBuiltinResource(typeof(Font), "Arial.ttf") as Font);
+        model.setFont(Resources.GetBuiltinResource<Font>("Arial.ttf"));
         model.WalkSpeed = 3f;
         model.RunSpeed = 5f;
         // Jump height is on a much larger scale than the speeds, matching the 4000 to 5000 values
@@ -287,7 +287,7 @@ public class SettingsController : MonoBehaviour
 
         if (preferences.text.font_family.Equals("Arial"))
         {
-            model.setFont(Resources.GetBuiltinResource(typeof(Font), "Arial.ttf") as Font);
+            model.setFont(Resources.GetBuiltinResource<Font>("Arial.ttf"));
         }
         else if (preferences.text.font_family.Equals("Arial Black"))
         {
@@ -303,12 +303,12 @@ public class SettingsController : MonoBehaviour
         }
         else
         {
-            model.setFont(Resources.GetBuiltinResource(typeof(Font), "Arial.ttf") as Font);
+            model.setFont(Resources.GetBuiltinResource<Font>("Arial.ttf"));
         }
 
         // Sets the font on every Text present in the scene at this moment; Text created later does
         // not get it.
-        foreach (Text text in FindObjectsOfType(typeof(Text)) as Text[])
+        foreach (Text text in FindObjectsOfType<Text>())
         {
             text.font = model.getFont();
         }
@@ -519,7 +519,7 @@ public class SettingsController : MonoBehaviour
     public void ChangeFOV(float nFOV)
     {
         model.Field_of_view = Mathf.RoundToInt(nFOV);
-        mainCamera.fieldOfView = Mathf.RoundToInt(model.Field_of_view);
+        mainCamera.fieldOfView = model.Field_of_view;
     }
 
     public int getInterestPointState(int i)
@@ -601,11 +601,11 @@ public class SettingsController : MonoBehaviour
     {
         if (iCanvas.enabled)
         {
-            iH.GetComponent<InfoHandler>().RefreshFont();
+            iH.RefreshFont();
         }
         if (qCanvas.enabled)
         {
-            qH.GetComponent<QuestionHandler>().RefreshFont();
+            qH.RefreshFont();
         }
     }
 

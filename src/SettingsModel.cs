@@ -51,7 +51,7 @@ public class SettingsModel : MonoBehaviour
     private void Awake()
     {
         // DontDestroyOnLoad keeps these settings alive across scene changes.
-        DontDestroyOnLoad(transform.gameObject);
+        DontDestroyOnLoad(gameObject);
 
         game_token = "YOUR_GAME_TOKEN";
     }
