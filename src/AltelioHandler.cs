@@ -75,7 +75,7 @@ public class FullUserInfo
 }
 
 [Serializable]
-public class UserAttendance2
+public class AttendanceUser
 {
     public int id;
     public string first_name;
@@ -105,7 +105,7 @@ public class UserAttendance
 {
     public int id;
     public DateTime created_at;
-    public UserAttendance2 user_attendance;
+    public AttendanceUser user_attendance;
 }
 
 [Serializable]
@@ -465,9 +465,9 @@ public class AltelioHandler
     public async Task GetZipFile(int ticket)
     {
         string basicUrl = "https://gamehub.learning-platform.example/gamehubapi/v1/";
-        string option1 = "media?token=";
+        string mediaPath = "media?token=";
         // The ticket is appended to the query string as token.
-        string siteUrl = basicUrl + option1 + ticket;
+        string siteUrl = basicUrl + mediaPath + ticket;
 
 
         using AltelioWebRequest www = new AltelioWebRequest(siteUrl, UnityWebRequest.kHttpVerbGET);

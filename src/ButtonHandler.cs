@@ -271,8 +271,8 @@ public class ButtonHandler : MonoBehaviour
         // Statement 0 of the loaded list is the log-on template, so Data.Start must have run
         // before this.
         JsonValue statement = data.getSpecificStatement(0);
-        SimpleStatement log_p = new SimpleStatement(usr, statement);
-        log_p.CreateStatement();
+        SimpleStatement logOnStatement = new SimpleStatement(usr, statement);
+        logOnStatement.CreateStatement();
     }
     
     public void Register()

@@ -25,8 +25,8 @@ public class JsonParser
             //Pernei k emfanizei tin ka8e grammh pou vriskete mesa sto statement kai vazei se mia lista me Json tokens
             for (int i = 0; i < results.Count; i++)
             {
-                JsonValue book = results[i].ToObject<JsonValue>();
-                listOfStatements.Add(book);
+                JsonValue statement = results[i].ToObject<JsonValue>();
+                listOfStatements.Add(statement);
             }
         }
         catch (System.Exception e)

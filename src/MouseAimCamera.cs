@@ -17,8 +17,8 @@ public class MouseAimCamera : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        float horizasl = Input.GetAxis("Mouse X") * rotateSpeed;
-        target.transform.Rotate(0, horizasl, 0);
+        float horizontal = Input.GetAxis("Mouse X") * rotateSpeed;
+        target.transform.Rotate(0, horizontal, 0);
 
         float desiredAngle = target.transform.eulerAngles.y;
         Quaternion rotation = Quaternion.Euler(0, desiredAngle, 0);

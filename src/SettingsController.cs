@@ -131,8 +131,8 @@ public class SettingsController : MonoBehaviour
         {
             JsonValue skill8 = data.getSpecificStatement(8);
             Debug.Log(skill8.Description);
-            SimpleStatement temp = new SimpleStatement(data.getUser(), skill8);
-            temp.CreateStatement();
+            SimpleStatement allFoundStatement = new SimpleStatement(data.getUser(), skill8);
+            allFoundStatement.CreateStatement();
             finishedFlag = true;
         }
     }
@@ -867,23 +867,23 @@ public class SettingsController : MonoBehaviour
             Renderer mColor = miniMapIndicators[i].GetComponent<Renderer>();
             // The theme id is used as an index into the model's array of 25, so it must be between
             // 0 and 24.
-            int theme = model.GetThemeState(miniMapIndicators[i].GetComponent<IpId>().theme);
+            int state = model.GetThemeState(miniMapIndicators[i].GetComponent<IpId>().theme);
             // State 0 shows brown and state 1 blue, as in the per-theme update below.
-            if (theme == 0)
+            if (state == 0)
             {
                 mColor.material.SetColor("_Color", new Color(143 / 255f, 108 / 255f, 24 / 255f));
             }
-            else if (theme == 1)
+            else if (state == 1)
             {
                 // Color channels above 1 are treated as full, so 255 gives pure blue, red or
                 // green.
                 mColor.material.SetColor("_Color", new Color(0, 0, 255, 255));
             }
-            else if(theme == 2)
+            else if(state == 2)
             {
                 mColor.material.SetColor("_Color", new Color(255, 0, 0, 255));
             }
-            else if(theme == 3)
+            else if(state == 3)
             {
                 mColor.material.SetColor("_Color", new Color(0, 255, 0, 255));
             }
