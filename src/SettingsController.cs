@@ -209,7 +209,7 @@ public class SettingsController : MonoBehaviour
         }
         else
         {
-            model.Language = 2;
+            model.Language = DEFAULT_LANGUAGE;
         }
 
         // A school type of 0 is stored as 1.
@@ -450,7 +450,7 @@ public class SettingsController : MonoBehaviour
         }
         else
         {
-            model.MouseSensitivity = 300f;
+            model.MouseSensitivity = DEFAULT_MOUSE_SENSITIVITY;
         }
     }
 
