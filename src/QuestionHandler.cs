@@ -150,7 +150,6 @@ public class QuestionHandler : MonoBehaviour
         }
     }
 
-    /* Θεμα 1 */
     public bool RetrieveQuestions(int thematiki) {
         // Keeps only questions matching theme, school type and language; pos is rebuilt on every
         // call.
@@ -206,7 +205,6 @@ public class QuestionHandler : MonoBehaviour
         return true;
     }
 
-    /* Θεμα 2 */
     private void UpdateTabs(int act) {
         // One tab per question; tabs must hold at least five entries, as the second loop hides
         // indices up to 4.
@@ -248,7 +246,6 @@ public class QuestionHandler : MonoBehaviour
 
     }
 
-    /* Θεμα 3 */
     public void GoToQuestion(int i) {
         // Tab buttons pass 1-based numbers; activeQ is 0-based.
         this.activeQ = i - 1;
@@ -256,7 +253,6 @@ public class QuestionHandler : MonoBehaviour
         this.UpdateQuestion();
     }
 
-    /* Θεμα 4 */
     public void RaiseActive(int source) {
         // Source 1 means user navigation, which wraps round; other sources also wrap to 0 past the
         // end.
@@ -274,7 +270,6 @@ public class QuestionHandler : MonoBehaviour
         }
     }
 
-    /* Θεμα 5 */
     public void DecreaseActive(int source) {
         // Wrapping from the first to the last question happens only when source is 1.
         if (this.activeQ > 0) {
@@ -287,7 +282,6 @@ public class QuestionHandler : MonoBehaviour
         }
     }
 
-    /* Θεμα 4+5 */
     public void UpdateQuestion() {
 
         // Out-of-range indices are ignored rather than closing the panel.
@@ -300,7 +294,6 @@ public class QuestionHandler : MonoBehaviour
 
     }
 
-    /* Θεμα 6 */
     private void SetAnswersCondition(int i) { // condition for answering the questions and colors
         // Answered questions lock all buttons and show only the correct one in green; correct is
         // 1-based, so correct 2 highlights ans[1].
@@ -322,7 +315,6 @@ public class QuestionHandler : MonoBehaviour
         }
     }
 
-    /* Θέμα 7 */
     /// <summary>
     /// Τοποθετεί το κείμενο στις απαντήσεις
     /// </summary>
@@ -353,7 +345,6 @@ public class QuestionHandler : MonoBehaviour
         rightAns = pos[activeQ].correct;
     }
 
-    /* Θεμα 8 */
     public void NextPending() { // next question that needs to be answered
         if (this.activeQ >= 0 && this.activeQ < pos.Count) {
             if (pos[activeQ].done) {
@@ -372,7 +363,6 @@ public class QuestionHandler : MonoBehaviour
         }
     }
 
-    /* Θεμα 9-10 */
     public void bClick(int choise) { // button clicked
         // A click while the last answer's sign is still shown is ignored.
         if (IsInvoking("DecideNext")) {
@@ -419,7 +409,6 @@ public class QuestionHandler : MonoBehaviour
         Invoke("DecideNext", 1);
     }
 
-    /* Θέμα 11 */
     private void DecideNext() { // next question or closing
         this.SignalsOff();
 
@@ -438,13 +427,11 @@ public class QuestionHandler : MonoBehaviour
     }
 
 
-    /* Θεμα 12 */
     private void SignalsOff() {
         checkSign.enabled = false;
         wrongSign.enabled = false;
     }
 
-    /* Θέμα 13 */
     public void ClosePanel() { // Closing the questions panel and refreshing the mini map
 
         qCanvas.enabled = false;
@@ -466,7 +453,6 @@ public class QuestionHandler : MonoBehaviour
         this.pController.UnlockMovement();
     }
 
-    /* Θεμα 14 */
     public bool CheckDone() {
         for (int i = 0; i < pos.Count; i++) {
             if (!pos[i].done) {
@@ -477,7 +463,6 @@ public class QuestionHandler : MonoBehaviour
         return true;
     }
 
-    /* Θεμα 15 */
     public bool CheckInteracted() {
         // Returns true only when no question in the set has been tried.
         for (int i = 0; i < pos.Count; i++) {
@@ -489,7 +474,6 @@ public class QuestionHandler : MonoBehaviour
         return true;
     }
 
-    /* Θέματα 16-17 */
     public void HandleReward() {
         // A reward needs every question right on its first try; any tries above 1 cancels it.
         for (int i = 0; i < pos.Count; i++) {
