@@ -864,29 +864,10 @@ public class SettingsController : MonoBehaviour
     {
         for (int i = 0; i < miniMapIndicators.Length; i++)
         {
-            Renderer mColor = miniMapIndicators[i].GetComponent<Renderer>();
             // The theme id is used as an index into the model's array of 25, so it must be between
             // 0 and 24.
-            int state = model.GetThemeState(miniMapIndicators[i].GetComponent<IpId>().theme);
-            // State 0 shows brown and state 1 blue, as in the per-theme update below.
-            if (state == 0)
-            {
-                mColor.material.SetColor("_Color", new Color(143 / 255f, 108 / 255f, 24 / 255f));
-            }
-            else if (state == 1)
-            {
-                // Color channels above 1 are treated as full, so 255 gives pure blue, red or
-                // green.
-                mColor.material.SetColor("_Color", new Color(0, 0, 255, 255));
-            }
-            else if(state == 2)
-            {
-                mColor.material.SetColor("_Color", new Color(255, 0, 0, 255));
-            }
-            else if(state == 3)
-            {
-                mColor.material.SetColor("_Color", new Color(0, 255, 0, 255));
-            }
+            int theme = miniMapIndicators[i].GetComponent<IpId>().theme;
+            UpdateMiniMap(theme, model.GetThemeState(theme));
         }
     }
 
@@ -908,6 +889,8 @@ public class SettingsController : MonoBehaviour
                 }
                 else if(state == 1)
                 {
+                    // Color channels above 1 are treated as full, so 255 gives pure blue, red or
+                    // green.
                     mColor.material.SetColor("_Color", new Color(0, 0, 255, 255));
                 }
                 else if(state == 2)
